@@ -65,7 +65,6 @@ namespace UnityEngine
 
 		public GameObject gameObject => owner;
 		public Transform transform => owner.transform;
-		public string tag { get => owner.tag; set => owner.tag = value; }
 		public Rigidbody2D rigidbody2D => owner.rigidbody2D;
 		public Rigidbody rigidbody => owner.GetComponent<Rigidbody>();
 		public Renderer renderer => owner.renderer;
