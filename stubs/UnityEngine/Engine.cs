@@ -62,7 +62,7 @@ namespace UnityEngine
 		{
 			frame++;
 			List<MonoBehaviour> behaviours = objects.SelectMany(go => go.components.OfType<MonoBehaviour>()).ToList();
-			foreach (MonoBehaviour b in behaviours.Where(b => !b.started).ToList())
+			foreach (MonoBehaviour b in behaviours.Where(b => !b.started))
 			{
 				b.started = true;
 				Call(b, "Start");
@@ -161,24 +161,25 @@ namespace UnityEngine
 					go.transform.position += body.velocity * dt;
 				}
 			}
-			List<GameObject> boxes = objects.Where(go => Half(go).HasValue).ToList();
+			var boxes = objects.Where(go => Half(go).HasValue).Select(go => (go, half: Half(go).Value, is2D: go.GetComponent<BoxCollider2D>() != null))
+				.Select(box => (box.go, box.half, box.is2D, body: box.is2D ? box.go.rigidbody2D != null : box.go.GetComponent<Rigidbody>() != null)).ToList();
 			var touching = new HashSet<(GameObject, GameObject)>();
 			for (int i = 0; i < boxes.Count; i++)
 				for (int j = i + 1; j < boxes.Count; j++)
 				{
-					GameObject a = boxes[i], b = boxes[j];
-					bool is2D = a.GetComponent<BoxCollider2D>() != null;
-					if (is2D != (b.GetComponent<BoxCollider2D>() != null) || !HasBody(a, is2D) && !HasBody(b, is2D))
+					var a = boxes[i];
+					var b = boxes[j];
+					if (a.is2D != b.is2D || !a.body && !b.body)
 						continue;
-					Vector3 overlap = Half(a).Value + Half(b).Value, gap = a.transform.position - b.transform.position;
+					Vector3 overlap = a.half + b.half, gap = a.go.transform.position - b.go.transform.position;
 					for (int axis = 0; axis < 3; axis++)
 						overlap[axis] -= Math.Abs(gap[axis]);
 					int least = overlap.x <= overlap.y && overlap.x <= overlap.z ? 0 : overlap.y <= overlap.z ? 1 : 2;
 					if (overlap[least] < -Touch)
 						continue;
-					touching.Add((a, b));
-					if (overlap[least] > 0 && HasBody(a, is2D) != HasBody(b, is2D))
-						PushOut(HasBody(a, is2D) ? a : b, HasBody(a, is2D) ? b : a, least, overlap[least]);
+					touching.Add((a.go, b.go));
+					if (overlap[least] > 0 && a.body != b.body)
+						PushOut(a.body ? a.go : b.go, a.body ? b.go : a.go, least, overlap[least]);
 				}
 			HashSet<(GameObject, GameObject)> before = contacts;
 			contacts = touching;
@@ -187,8 +188,6 @@ namespace UnityEngine
 			foreach (var pair in before.Where(p => !touching.Contains(p) && objects.Contains(p.Item1) && objects.Contains(p.Item2)).ToList())
 				Tell(pair, "OnCollisionExit");
 		}
-
-		static bool HasBody(GameObject go, bool is2D) => is2D ? go.rigidbody2D != null : go.GetComponent<Rigidbody>() != null;
 
 		static Vector3? Half(GameObject go)
 		{
