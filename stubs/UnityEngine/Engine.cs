@@ -161,8 +161,11 @@ namespace UnityEngine
 					go.transform.position += body.velocity * dt;
 				}
 			}
-			var boxes = objects.Where(go => Half(go).HasValue).Select(go => (go, half: Half(go).Value, is2D: go.GetComponent<BoxCollider2D>() != null))
-				.Select(box => (box.go, box.half, box.is2D, body: box.is2D ? box.go.rigidbody2D != null : box.go.GetComponent<Rigidbody>() != null)).ToList();
+			var boxes = (from go in objects
+				let half = Half(go)
+				where half.HasValue
+				let is2D = go.GetComponent<BoxCollider2D>() != null
+				select (go, half: half.Value, is2D, body: is2D ? go.rigidbody2D != null : go.GetComponent<Rigidbody>() != null)).ToList();
 			var touching = new HashSet<(GameObject, GameObject)>();
 			for (int i = 0; i < boxes.Count; i++)
 				for (int j = i + 1; j < boxes.Count; j++)
@@ -205,13 +208,14 @@ namespace UnityEngine
 			position[axis] += side * depth;
 			go.transform.position = position;
 			Rigidbody2D flat = go.rigidbody2D;
-			Vector3 velocity = flat != null ? (Vector3)flat.velocity : go.GetComponent<Rigidbody>().velocity;
+			Rigidbody body = go.GetComponent<Rigidbody>();
+			Vector3 velocity = flat != null ? (Vector3)flat.velocity : body.velocity;
 			if (velocity[axis] * side < 0)
 				velocity[axis] = 0;
 			if (flat != null)
 				flat.velocity = velocity;
 			else
-				go.GetComponent<Rigidbody>().velocity = velocity;
+				body.velocity = velocity;
 		}
 
 		static void Tell((GameObject, GameObject) pair, string callback)
