@@ -13,8 +13,6 @@ public class MeteorController : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		rigidbody2D.velocity = Vector2.right * 5;
-		// rotation.z is a quaternion component, not an angle, so the spin step varies with the
-		// current rotation.
-		transform.Rotate(Vector3.forward, transform.rotation.z + 0.05f);
+		transform.Rotate(Vector3.forward, 0.05f);
 	}
 }

@@ -25,8 +25,7 @@ public class MeteorShowerController : MonoBehaviour {
 		// With 10000 the interval is 0.0001 s, so in practice a meteor spawns every frame.
 		if(showerTime > 1 / showerIntensivity)
 		{
-			// EulerAngles takes radians, so ±45 here means ±45 radians, not degrees.
-			GameObject newElement = Instantiate(showerElementPrefab, transform.position, Quaternion.EulerAngles(0,0,Random.Range(-45f,45f))) as GameObject;
+			GameObject newElement = Instantiate(showerElementPrefab, transform.position, Quaternion.Euler(0,0,Random.Range(-45f,45f))) as GameObject;
 			// Meteors inherit twice the emitter's velocity, and MeteorController overrides it on
 			// its next Update.
 			newElement.rigidbody2D.velocity = rigidbody2D.velocity * 2;

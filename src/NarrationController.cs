@@ -31,10 +31,9 @@ public class NarrationController : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		currTime += Time.deltaTime;
-		// Casting truncates, so this holds for the whole second (6.0 to 6.99, 12.0 to 12.99, ...).
-		// ShowNarration runs every frame in that window, and it hides again once showTIme passes
-		// maxShowTime.
-		if(currTime > 1 && (int)currTime % 6 == 0){
+		// Casting truncates, so this starts in the whole second (6.0 to 6.99, 12.0 to 12.99, ...).
+		// ShowNarration then runs every frame until showTIme passes maxShowTime and it hides again.
+		if(showTIme > 0 || currTime > 1 && (int)currTime % 6 == 0){
 			ShowNarration(currentText);
 		}
 	

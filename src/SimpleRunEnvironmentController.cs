@@ -49,12 +49,11 @@ public class SimpleRunEnvironmentController : MonoBehaviour {
 	private int dinosToSave = 0;
 
 	void Start () {
-		initFloors();
-		initSky();
-
 		// One dinosaur is spawned per prefab in the list, each chosen at random, so types may
 		// repeat.
 		dinosToSave = dinosPrefabs.Count;
+		initFloors();
+		initSky();
 	}
 	
 	// Update is called once per frame
@@ -158,8 +157,11 @@ public class SimpleRunEnvironmentController : MonoBehaviour {
 			// The Peek is overwritten at once; Dequeue alone determines the removed floor.
 			currLast = floors.Dequeue();
 			Destroy(currLast);
-			// Runs after the dequeue, so nature behind the new oldest floor's center is destroyed.
+			// Runs after the dequeue, so nature and clouds behind the new oldest floor's center are
+			// destroyed.
 			manageDisposingNature();
+			while(floors.Count > 0 && clouds.Count > 0 && clouds.Peek().transform.position.x < floors.Peek().transform.position.x)
+				Destroy(clouds.Dequeue());
 		}
 		
 		//Manage floor addition

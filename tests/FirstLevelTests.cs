@@ -119,6 +119,7 @@ public class FirstLevelTests
 		for (int i = 1; i < floors.Length; i++)
 			Assert.Equal(floors[i - 1].renderer.bounds.max.x, floors[i].transform.position.x - floors[i].renderer.bounds.size.x / 2, 3);
 		Assert.Equal(4, All("Sky").Count());
+		GameObject firstCloud = All("Cloud").First();
 		Engine.Hold("Horizontal", 1);
 		Engine.Hold("Jump", 1);
 		List<GameObject> dinos = new List<GameObject>();
@@ -137,6 +138,7 @@ public class FirstLevelTests
 		Engine.Run(6);
 		Assert.Single(All("Cave"));
 		Assert.DoesNotContain(floors[0], Engine.Objects);
+		Assert.DoesNotContain(firstCloud, Engine.Objects);
 		Assert.NotEmpty(All("Tree"));
 		Assert.All(All("Cloud"), cloud => Assert.Equal(new Vector2(2, 0), cloud.rigidbody2D.velocity));
 	}
@@ -208,7 +210,7 @@ public class FirstLevelTests
 	}
 
 	[Fact]
-	public void CaptionsShowInTheSixthSecondAndHideAfterTheShowTime()
+	public void CaptionsShowInTheSixthSecondForTheShowTime()
 	{
 		Quiet();
 		Text caption = Get<Text>("Caption");
@@ -219,13 +221,12 @@ public class FirstLevelTests
 		Assert.Equal(1, caption.color.a);
 		Assert.Equal(1, avatar.color.a);
 		Assert.Equal("The sky is falling!", caption.text);
-		bool hidden = false;
-		while (Time.time < 19)
-		{
-			Engine.Step();
-			hidden |= caption.color.a == 0;
-		}
-		Assert.True(hidden);
+		Engine.Run(1);
+		Assert.Equal(1, caption.color.a);
+		Engine.Run(1);
+		Assert.Equal(0, caption.color.a);
+		Engine.Run(4);
+		Assert.Equal(1, caption.color.a);
 		Assert.Contains(caption.text, Get<NarrationController>("Narration").texts);
 	}
 

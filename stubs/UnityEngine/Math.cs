@@ -68,9 +68,12 @@ namespace UnityEngine
 			return new Quaternion(n.x * s, n.y * s, n.z * s, Mathf.Cos(half));
 		}
 
-		/// <summary>Angles in radians, applied about z, then x, then y.</summary>
-		public static Quaternion EulerAngles(float x, float y, float z) =>
-			AngleAxis(y * Mathf.Rad2Deg, Vector3.up) * AngleAxis(x * Mathf.Rad2Deg, Vector3.right) * AngleAxis(z * Mathf.Rad2Deg, Vector3.forward);
+		/// <summary>Angles in degrees, applied about z, then x, then y.</summary>
+		public static Quaternion Euler(float x, float y, float z) =>
+			AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
+
+		/// <summary>The same in radians.</summary>
+		public static Quaternion EulerAngles(float x, float y, float z) => Euler(x * Mathf.Rad2Deg, y * Mathf.Rad2Deg, z * Mathf.Rad2Deg);
 
 		public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
 			a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
