@@ -75,9 +75,6 @@ public class DinoFollowController : MonoBehaviour {
 	{
 		if (!follow)
 			return;
-		// The direction read here is not used; movement below is driven only by the player's
-		// position.
-		float direction = Input.GetAxis ("Horizontal");
 		float distance = Mathf.Abs (player.transform.position.x - transform.position.x);
 		if (distance > maxDistance) {
 			

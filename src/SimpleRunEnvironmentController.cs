@@ -153,9 +153,7 @@ public class SimpleRunEnvironmentController : MonoBehaviour {
 		//Manage floor deletion
 		if( shouldRemoveLastFloor())
 		{
-			GameObject currLast = floors.Peek();
-			// The Peek is overwritten at once; Dequeue alone determines the removed floor.
-			currLast = floors.Dequeue();
+			GameObject currLast = floors.Dequeue();
 			Destroy(currLast);
 			// Runs after the dequeue, so nature and clouds behind the new oldest floor's center are
 			// destroyed.
@@ -176,8 +174,7 @@ public class SimpleRunEnvironmentController : MonoBehaviour {
 		//Manage sky deletion
 		if( shouldRemoveLastSky())
 		{
-			GameObject currLast = skySegments.Peek();
-			currLast = skySegments.Dequeue();
+			GameObject currLast = skySegments.Dequeue();
 			Destroy(currLast);
 		}
 		
@@ -245,8 +242,6 @@ public class SimpleRunEnvironmentController : MonoBehaviour {
 	{
 		GameObject lastSegment = floor;
 		float z = 0;
-
-		Vector3 lastSegmentPos = lastSegment.transform.position;
 		
 		//Create Trees
 		if((Random.Range(0, 100)/100f) < natureProbability)
@@ -262,8 +257,6 @@ public class SimpleRunEnvironmentController : MonoBehaviour {
 		GameObject lastSegment = floor;
 		float z = 0;
 		int maxClouds = 5;
-		
-		Vector3 lastSegmentPos = lastSegment.transform.position;
 		
 		//Create Clouds
 		while(maxClouds-- > 0){
@@ -289,8 +282,6 @@ public class SimpleRunEnvironmentController : MonoBehaviour {
 	{
 		GameObject lastSegment = floor;
 		float z = 0;
-		
-		Vector3 lastSegmentPos = lastSegment.transform.position;
 		
 		//Create Ledge
 		if((Random.Range(0, 100)/100f) < ledgeProbability)
