@@ -89,7 +89,7 @@ public class DinoFollowController : MonoBehaviour {
 			if (dir > -0.01 && dir < 0.01) {
 				animator.SetBool ("Running", false);
 			} else {
-				if ((ShouldFlip (dir))) {
+				if (ShouldFlip (dir)) {
 				}
 				animator.SetBool ("Running", true);
 			}

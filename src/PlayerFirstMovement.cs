@@ -76,7 +76,7 @@ public class PlayerFirstMovement : MonoBehaviour {
 		if (direction > -0.01 && direction < 0.01) {
 			animator.SetBool("Running", false);
 		} else {
-			if ((ShouldFlip (direction))) {
+			if (ShouldFlip (direction)) {
 			}
 			animator.SetBool("Running", true);
 		}

@@ -35,7 +35,7 @@ public class SauronEyeController : MonoBehaviour {
 	void MoveEyeRandomly(){
 		// currentTime resets for each new target, so distCovered grows linearly per journey, for
 		// example 50 s * 0.06 = 3 units.
-		float distCovered = (currentTime) * speed;
+		float distCovered = currentTime * speed;
 		float fracJourney = distCovered / journeyLength;
 
 		// Lerp starts from the current position, not the journey start, so the eye eases in
@@ -67,7 +67,7 @@ public class SauronEyeController : MonoBehaviour {
 	void FollowPlayer()
 	{
 		SetDestination(player.transform.position);
-		float distCovered = (currentTime) * speed;
+		float distCovered = currentTime * speed;
 		float fracJourney = distCovered / journeyLength;
 		eye.transform.position = Vector2.Lerp(eye.transform.position, newPos, fracJourney);
 	}
